@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ActManager : MonoBehaviour
+{
+
+    private void OnEnable()
+    {
+        SkyboxManager.instance.ApplySkybox();
+    }
+}

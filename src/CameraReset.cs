@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CameraReset : MonoBehaviour {
+
+	public void RecenterCamera() {
+		Director.instance.recenterCameras.Invoke();
+	}
+}

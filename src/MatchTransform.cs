@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class MatchTransform : MonoBehaviour {
+
+    public Transform target;
+
+    public bool matchTargetPositionX;
+    public bool matchTargetPositionY;
+    public bool matchTargetPositionZ;
+    public bool matchTargetRotationX;
+    public bool matchTargetRotationY;
+    public bool matchTargetRotationZ;
+    public bool matchTargetScaleX;
+    public bool matchTargetScaleY;
+    public bool matchTargetScaleZ;
+
+	// Update is called once per frame
+	void Update () {
+        if (target != null)
+        {
+            var v = transform.position;
+            if (matchTargetPositionX)
+                v.x = target.position.x;
+            if (matchTargetPositionY)
+                v.y = target.position.y;
+            if (matchTargetPositionZ)
+                v.z = target.position.z;
+            transform.position = v;
+
+            var s = transform.localScale;
+            if (matchTargetScaleX)
+                s.x = target.localScale.x;
+            if (matchTargetScaleY)
+                s.y = target.localScale.y;
+            if (matchTargetScaleZ)
+                s.z = target.localScale.z;
+            transform.localScale = s;
+        }
+    }
+}

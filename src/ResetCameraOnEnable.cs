@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ResetCameraOnEnable : MonoBehaviour {
+
+	void OnEnable () {
+		Director.instance.recenterCameras();
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ScriptedMeshData : ScriptableObject {
+	public Mesh mesh{ get; set; }
+}
