@@ -19,12 +19,12 @@ public class Act3BackCaveGazeTriggerHandler : MonoBehaviour, IGazeEnterTriggerHa
                 
         if (iterationCount == 0)
         {
-            Timing.RunCoroutine(AnimateGhouls());
+            MovementEffects.Timing.RunCoroutine(AnimateGhouls());
             iterationCount++;
         }
         else if(iterationCount == 1)
         {
-            Timing.RunCoroutine(AnimateEvilEye());
+            MovementEffects.Timing.RunCoroutine(AnimateEvilEye());
             iterationCount++;
         }
         
@@ -52,7 +52,7 @@ public class Act3BackCaveGazeTriggerHandler : MonoBehaviour, IGazeEnterTriggerHa
             ghouls[i].play();
         }
 
-        yield return Timing.WaitForSeconds(animationLength);
+        yield return MovementEffects.Timing.WaitForSeconds(animationLength);
 
         for (int i = 0; i < ghouls.Length; ++i)
         {

@@ -9,12 +9,12 @@ public class Act4Controller : MonoBehaviour {
     private void OnEnable()
     {
         GafManager.instance.DeactivateAct3GAF();
-        Timing.RunCoroutine(ActivateTransitionObjects(40.0f));          
+        MovementEffects.Timing.RunCoroutine(ActivateTransitionObjects(40.0f));          
     }
 
     IEnumerator<float> ActivateTransitionObjects(float delay)
     {
-        yield return Timing.WaitForSeconds(delay);
+        yield return MovementEffects.Timing.WaitForSeconds(delay);
 
         for(int i = 0; i < transitionObjects.Length; ++i)
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VRPM;
 
 public class DancerEventHandler : MonoBehaviour {
 

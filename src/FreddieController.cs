@@ -9,12 +9,12 @@ public class FreddieController : MonoBehaviour, ITimelineBasicHandler {
 
 	void ITimelineBasicHandler.HandleEvent() {
 		if (gameObject.activeInHierarchy) {
-			Timing.RunCoroutine (hideFreddie ());
+			MovementEffects.Timing.RunCoroutine (hideFreddie ());
 		}
 	}
 
 	IEnumerator<float> hideFreddie() {
-		yield return Timing.WaitForSeconds (8.0f);
+		yield return MovementEffects.Timing.WaitForSeconds (8.0f);
 		act1Gaf.SetActive (false);
 	}
 }

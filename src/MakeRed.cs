@@ -9,12 +9,12 @@ public class MakeRed : MonoBehaviour
 
     private void OnEnable()
     {
-        Timing.RunCoroutine(ApplyRed());
+        MovementEffects.Timing.RunCoroutine(ApplyRed());
     }
 
     IEnumerator<float> ApplyRed()
     {
-        yield return Timing.WaitForSeconds(1.0f);
+        yield return MovementEffects.Timing.WaitForSeconds(1.0f);
         rend = gameObject.GetComponent<Renderer>();
         rend.material.color = Color.red;
     }

@@ -23,7 +23,7 @@ public class OffsetGAF : MonoBehaviour {
 	/// Loops the delay to enable the gafs.
 	/// </summary>
 	void OnEnable() {
-		Timing.RunCoroutine(DelayStart(gafMeshRenderers));
+		MovementEffects.Timing.RunCoroutine(DelayStart(gafMeshRenderers));
 	}
 
     /// <summary>
@@ -31,7 +31,7 @@ public class OffsetGAF : MonoBehaviour {
     /// </summary>
     IEnumerator<float> DelayStart(MeshRenderer[] gos) {
         for (int i = 0; i < gos.Length; i++) {
-            yield return Timing.WaitForSeconds(activeOffset);
+            yield return MovementEffects.Timing.WaitForSeconds(activeOffset);
             gos[i].enabled = true;
         }
     }

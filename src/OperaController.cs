@@ -24,12 +24,12 @@ public class OperaController : MonoBehaviour, ITimelineEventHandler {
 				transform.parent.gameObject.SetActive(true);
 			}
 			operaGameObject.GetComponent<MeshRenderer>().enabled = true;
-			Timing.RunCoroutine(DelayStart());
+			MovementEffects.Timing.RunCoroutine(DelayStart());
 		}
 	}
 
 	IEnumerator<float> DelayStart() {
-		yield return Timing.WaitForSeconds(0.1f);
+		yield return MovementEffects.Timing.WaitForSeconds(0.1f);
 		operaGafMovieClip.play();
 	}
 }

@@ -45,7 +45,7 @@ public class PsychedelicGazeHandlerOrbit : MonoBehaviour, IGazeEnterTriggerHandl
         if (reachedFinalRamp && !hasStartedRising)
         {
             anim.SetTrigger("Rise");
-            Timing.RunCoroutine(Rise());
+            MovementEffects.Timing.RunCoroutine(Rise());
         }
 
         rend.sharedMaterial.SetFloat("_HueShift", lerpHue);

@@ -20,13 +20,13 @@ public class RainbowHandler : MonoBehaviour
 
 	private void OnEnable ()
 	{
-		Timing.RunCoroutine(WaitAndPlay());
+		MovementEffects.Timing.RunCoroutine(WaitAndPlay());
 	}
 	
 	// Enables the animator after waitTime seconds
 	IEnumerator<float> WaitAndPlay ()
 	{
-		yield return Timing.WaitForSeconds(waitTime);
+		yield return MovementEffects.Timing.WaitForSeconds(waitTime);
 		rainbowAnim.enabled = true;
 	}
 }

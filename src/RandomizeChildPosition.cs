@@ -22,7 +22,7 @@ public class RandomizeChildPosition : MonoBehaviour
 
     private void OnEnable()
     {
-        Timing.RunCoroutine(ActivateOffset());
+        MovementEffects.Timing.RunCoroutine(ActivateOffset());
     }
 
     IEnumerator<float> ActivateOffset()
@@ -30,7 +30,7 @@ public class RandomizeChildPosition : MonoBehaviour
         for(int i = 0; i < children.Length; ++i)
         {
             children[i].SetActive(true);
-            yield return Timing.WaitForSeconds(timeOffset);
+            yield return MovementEffects.Timing.WaitForSeconds(timeOffset);
         }
     }
 }

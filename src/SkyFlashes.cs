@@ -86,7 +86,7 @@ public class SkyFlashes : MonoBehaviour, ITimelineTrackHandler
 
 	void OnEnable ()
 	{
-		Timing.RunCoroutine(DelayEnable());
+		MovementEffects.Timing.RunCoroutine(DelayEnable());
 	}
 
 	IEnumerator<float> DelayEnable ()

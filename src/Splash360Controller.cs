@@ -17,7 +17,7 @@ public class Splash360Controller : MonoBehaviour {
 
 	public void PressedStart()
 	{
-		Timing.RunCoroutine (PressedStartButton ());
+		MovementEffects.Timing.RunCoroutine (PressedStartButton ());
 	}
 
 	IEnumerator<float> PressedStartButton()

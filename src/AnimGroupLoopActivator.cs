@@ -1,0 +1,4 @@
+[System.Serializable]
+public class AnimGroupLoopActivator {
+	public AnimLoopActivator[] groupLoops;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AnimGroupObjectsHelper {
+	public GameObject[] groupObjects;
+	public bool okayForShot;
+}

@@ -1,0 +1,21 @@
+public enum EventTriggers {
+	_01b_Windcock,
+	_02_Ballet_Solo,
+	_03_Ballet_Duette,
+	_03b_Drummer_Stage,
+	_05_Brian_JumboJohn_JumboRoger,
+	_05b_DrummerIN,
+	_06_Opera,
+	ACT2_BLUE_FREDDIE,
+	ACT2_RED_FREDDIE,
+	ACT2_STAGE_GAF,
+	PARTICLES_ON,
+	PARTICLES_OFF,
+	LED_GUITAR_ON,
+	LED_GUITAR_OFF,
+	WHITE,
+	RED,
+	BLUE,
+	VIOLET,
+	End
+}

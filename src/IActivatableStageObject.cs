@@ -1,0 +1,4 @@
+public interface IActivatableStageObject {
+	void TurnOn();
+	void Accentuate();
+}

@@ -1,0 +1,3 @@
+public interface IGazeEnterTriggerHandler {
+	void HandleTrigger();
+}

@@ -1,0 +1,3 @@
+public interface ITimelineEventHandler {
+	void HandleEvent(EventTriggers trigger, EventTracks track);
+}

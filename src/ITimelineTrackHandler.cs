@@ -1,0 +1,3 @@
+public interface ITimelineTrackHandler {
+	void HandleEvent(EventTracks track);
+}

@@ -1,0 +1,3 @@
+public interface ITimelineTriggerHandler {
+	void HandleEvent(EventTriggers trigger);
+}

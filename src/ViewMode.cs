@@ -1,0 +1,6 @@
+public enum ViewMode {
+	Cardboard,
+	Handheld,
+	Instahand,
+	NonCardboard = Handheld
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the stand-in engine afresh and builds its objects as a scene would.
+public abstract class EngineTest
+{
+	protected EngineTest()
+	{
+		Host.Reset();
+		GameManager.isPaused = false;
+		GameManager.GamePause = null;
+		GameManager.VolumeChanged = null;
+		PauseMenu._isPausing = false;
+	}
+
+	// The first scene as the start registers it, and the Expiration scene with its animator.
+	protected static void RegisterStartScenes()
+	{
+		Host.RegisterScene("IntroSequence", () => new GameObject("GameManager").AddComponent<GameManager>());
+		Host.RegisterScene("Expiration", () =>
+		{
+			var expiration = new GameObject("ExpirationController");
+			expiration.AddComponent<ExpirationController>().myAnimator = expiration.AddComponent<Animator>();
+		});
+	}
+
+	// The app's start runs its expiry check, which stays in force: Expiration loads (empty here), and
+	// the job under test is tried behind it, on objects built in the scene that is then active.
+	protected static GameManager StartBehindExpiryCheck()
+	{
+		var gameManager = new GameObject("GameManager").AddComponent<GameManager>();
+		Host.Frame();
+		Host.Frame();
+		Assert.Equal("Expiration", SceneManager.GetActiveScene().name);
+		return gameManager;
+	}
+}
