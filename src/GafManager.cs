@@ -78,6 +78,21 @@ public class GafManager : MonoBehaviour {
 		SoloGAF [1].gameObject.SetActive (false);
 	}
 
+	public void ActivateSoloGAF(){
+		for (int i = 0; i < SoloGAF.Length; i++) {
+			SoloGAF [i].GetComponent<Renderer> ().enabled = true;
+			SoloGAF [i].GetComponent<GAFBakedMovieClip> ().gotoAndPlay (1);
+		}
+		MovementEffects.Timing.RunCoroutine (DisableBrianLightning ());
+	}
+
+	public void ActivateJumboGAF(){
+		for (int i = 0; i < jumboGAF.Length; i++) {
+			jumboGAF [i].GetComponent<Renderer> ().enabled = true;
+			jumboGAF [i].GetComponent<GAFBakedMovieClip> ().gotoAndPlay (1);
+		}
+	}
+
 	public void DeactivateSoloGAF(){
 		for (int i = 0; i < jumboGAF.Length; i++) {
 			jumboGAF [i].GetComponent<Renderer> ().enabled = false;

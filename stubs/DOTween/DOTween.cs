@@ -17,7 +17,7 @@ namespace DG.Tweening
 	{
 		internal static readonly List<Tween> tweens = new List<Tween>();
 
-		public static Tween Add(object target)
+		internal static Tween Add(object target)
 		{
 			var t = new Tween { target = target };
 			tweens.Add(t);

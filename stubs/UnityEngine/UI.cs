@@ -80,8 +80,11 @@ namespace UnityEngine.UI
 
 	public class Image : Graphic
 	{
+		float fill = 1f;
+		public enum Type { Simple, Sliced, Tiled, Filled }
+		public Type type { get; set; }
 		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1f;
+		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 	}
 
 	public class Text : Graphic
