@@ -16,6 +16,15 @@ public abstract class EngineTest
 		PauseMenu._isPausing = false;
 	}
 
+	protected static T New<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+
+	// The player's head as the main scene has it: a main camera that the Director takes on Awake.
+	protected static Director NewDirector()
+	{
+		New<Camera>("Main Camera").tag = "MainCamera";
+		return New<Director>();
+	}
+
 	// The first scene as the start registers it, and the Expiration scene with its animator.
 	protected static void RegisterStartScenes()
 	{
