@@ -22,10 +22,11 @@ namespace UnityEngine
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
 			bool before = gameObject.activeInHierarchy;
-			if (_parent == null) gameObject.ownScene = transform.root.gameObject.ownScene;
+			SceneData scene = root.gameObject.ownScene;
 			_parent?.children.Remove(this);
 			_parent = p;
 			p?.children.Add(this);
+			if (p == null) gameObject.ownScene = scene;
 			if (worldPositionStays)
 			{
 				position = pos;
