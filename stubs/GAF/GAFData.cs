@@ -1,6 +1,6 @@
 // Stand-in for the GAF plug-in's data and asset types (GAFInternal.Data, GAFInternal.Assets; the
 // plug-in is not available here). The animation asset is a blank placeholder: a frame count, a
-// frame rate and one quad, whose state is the identity in every frame.
+// frame rate and one quad, whose state is the identity in every frame that has none set in `states`.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -41,7 +41,9 @@ namespace GAFInternal.Assets
 		public Vector3[] quad = { new Vector3(-0.5f, -0.5f, 0f), new Vector3(-0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f), new Vector3(0.5f, -0.5f, 0f) };
 
 		public const uint quadId = 1;
-		public List<GAFObjectStateData> getStates(int frame) => new List<GAFObjectStateData> { new GAFObjectStateData(quadId) };
+		public Dictionary<int, GAFObjectStateData> states = new Dictionary<int, GAFObjectStateData>();
+		public List<GAFObjectStateData> getStates(int frame) =>
+			new List<GAFObjectStateData> { states.TryGetValue(frame, out GAFObjectStateData s) ? s : new GAFObjectStateData(quadId) };
 	}
 
 	[Serializable]
