@@ -73,12 +73,12 @@ public class PlayMove : MonoBehaviour, IGvrGazeResponder
 	
 	public void OnGazeEnter()
 	{	
-		SetGazedAt(false);
+		SetGazedAt(true);
 	}
 	
 	public void OnGazeExit()
 	{
-		
+		SetGazedAt(false);
 	}
 	
 	public void OnGazeTrigger()

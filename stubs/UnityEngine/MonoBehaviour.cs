@@ -28,6 +28,8 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
+		public Coroutine StartCoroutine(string methodName, object value = null) =>
+			StartCoroutine((IEnumerator)Engine.FindMessage(GetType(), methodName).Invoke(this, value == null ? null : new[] { value }));
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopCoroutine(IEnumerator routine) => Engine.coroutines.ForEach(c => c.done |= c.routine == routine);
 		public void StopAllCoroutines() => Engine.StopCoroutines(null, this);
