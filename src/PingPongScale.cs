@@ -18,9 +18,9 @@ public class PingPongScale : MonoBehaviour
 	private void Update () 
 	{
 		Vector3 v = Vector3.one;
-		v.x = Mathf.PingPong(Time.time * speed, scale2.x - scale1.x) + scale2.x;
-		v.y = Mathf.PingPong(Time.time * speed, scale2.y - scale1.y) + scale2.y;
-		v.z = Mathf.PingPong(Time.time * speed, scale2.z - scale1.z) + scale2.z;
+		v.x = Mathf.PingPong(Time.time * speed, scale2.x - scale1.x) + scale1.x;
+		v.y = Mathf.PingPong(Time.time * speed, scale2.y - scale1.y) + scale1.y;
+		v.z = Mathf.PingPong(Time.time * speed, scale2.z - scale1.z) + scale1.z;
 		thisTransform.localScale = v;
 	}
 }

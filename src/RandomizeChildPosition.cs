@@ -10,7 +10,7 @@ public class RandomizeChildPosition : MonoBehaviour
     public float timeOffset;
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         for(int i = 0; i < children.Length; ++i)
         {

@@ -41,7 +41,8 @@ namespace UnityEngine
 
         public void ToAngleAxis(out float angle, out Vector3 axis)
         {
-            float n = MathF.Sqrt(x * x + y * y + z * z + w * w), cw = Mathf.Clamp(w / n, -1f, 1f);
+            // A zero quaternion reads as the identity, as Unity normalises it safely.
+            float n = MathF.Sqrt(x * x + y * y + z * z + w * w), cw = n > 0f ? Mathf.Clamp(w / n, -1f, 1f) : 1f;
             angle = 2f * MathF.Acos(cw) * Mathf.Rad2Deg;
             float s = MathF.Sqrt(1f - cw * cw);
             axis = s < 1e-6f ? Vector3.right : new Vector3(x, y, z) / (n * s);
