@@ -111,14 +111,14 @@ namespace UnityEngine
 		// Sends OnEnable/OnDisable down a hierarchy whose activeInHierarchy has just changed.
 		internal static void HierarchyChanged(GameObject go, bool active)
 		{
-			if (!go.activeSelf) return;
 			foreach (Component c in go.components.ToArray())
 			{
 				if (active) { if (deferredAwake == null || !deferredAwake.Contains(c)) AwakeAndEnable(c); }
 				else if (c.awoken && c is Behaviour b && b.enabled) Send(c, "OnDisable");
 			}
 			if (!active) StopCoroutines(go, null);
-			foreach (Transform child in go.transform.children.ToArray()) HierarchyChanged(child.gameObject, active);
+			foreach (Transform child in go.transform.children.ToArray())
+				if (child.gameObject.activeSelf) HierarchyChanged(child.gameObject, active);
 		}
 
 		internal static void StopCoroutines(GameObject go, MonoBehaviour owner)
