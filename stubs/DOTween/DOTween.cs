@@ -7,7 +7,6 @@ namespace DG.Tweening
 	public class Tween
 	{
 		public object target;
-		public float elapsed;
 		bool killed;
 		public bool IsActive() => !killed;
 		public void Kill() { killed = true; DOTween.tweens.Remove(this); }
@@ -23,8 +22,6 @@ namespace DG.Tweening
 			tweens.Add(t);
 			return t;
 		}
-
-		public static int TotalPlayingTweens() => tweens.Count;
 
 		public static int KillAll()
 		{

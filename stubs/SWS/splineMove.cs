@@ -16,7 +16,6 @@ namespace SWS
 			tween = DOTween.Add(this);
 		}
 
-		void Update() { if (isMoving) tween.elapsed += Time.deltaTime; }
 		void OnDestroy() => tween?.Kill();
 	}
 }

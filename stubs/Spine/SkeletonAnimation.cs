@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime's skeleton animation (Spine.Unity.SkeletonAnimation; the runtime
-// is not available here): while enabled, its animation time advances at timeScale.
+// is not available here): it keeps the time scale that its animation plays at.
 using UnityEngine;
 
 namespace Spine.Unity
@@ -7,8 +7,5 @@ namespace Spine.Unity
 	public class SkeletonAnimation : MonoBehaviour
 	{
 		public float timeScale = 1f;
-		public float animationTime;
-
-		void Update() => animationTime += Time.deltaTime * timeScale;
 	}
 }

@@ -20,13 +20,10 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 
 		public void SetTrigger(string name) => parameters[name] = true;
-		public void ResetTrigger(string name) => parameters[name] = false;
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
 		public void SetFloat(string name, float value) => parameters[name] = value;
 		public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0f;
-		public void SetInteger(string name, int value) => parameters[name] = value;
-		public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) =>
 			state = new AnimatorStateInfo { name = stateName, normalizedTime = normalizedTime };
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => state;
@@ -70,15 +67,8 @@ namespace UnityEngine
 	{
 		float rate = 10f;
 		public float startLifetime { get; set; } = 5f;
-		public Color startColor { get; set; } = Color.white;
-		public bool isPlaying { get; private set; } = true;
-		public int particleCount { get; private set; }
 
 		public EmissionModule emission => new EmissionModule(this);
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
-		public void Clear() => particleCount = 0;
-		public void Emit(int count) => particleCount += count;
 
 		public struct MinMaxCurve
 		{
@@ -103,8 +93,6 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha { get; set; } = 1f;
-		public bool interactable { get; set; } = true;
-		public bool blocksRaycasts { get; set; } = true;
 	}
 
 	public class Canvas : Behaviour { }

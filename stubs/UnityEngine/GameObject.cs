@@ -72,14 +72,6 @@ namespace UnityEngine
 			found.AddRange(go.components.OfType<T>());
 			foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, found);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy && t.GetComponent<T>() is T c) return c;
-			return default;
-		}
-
-		public bool CompareTag(string t) => tag == t;
 		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (Component c in components.ToArray())
@@ -104,12 +96,9 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public bool CompareTag(string t) => gameObject.tag == t;
 		public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 	}
 

@@ -27,9 +27,9 @@ namespace UnityEngine
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
-		public static void Destroy(Object o, float t = 0f)
+		public static void Destroy(Object o)
 		{
-			if (o) Engine.pendingDestroy.Add((o, Time.time + t));
+			if (o) Engine.pendingDestroy.Add(o);
 		}
 		public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
 		public static void DontDestroyOnLoad(Object o)
@@ -38,15 +38,7 @@ namespace UnityEngine
 			if (go) go.transform.root.gameObject.ownScene = SceneManager.dontDestroyOnLoad;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			T clone = (T)Engine.Clone(original, null);
-			Transform t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-			if (t) { t.position = position; t.rotation = rotation; }
-			return clone;
-		}
+		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
@@ -64,7 +56,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<(Object obj, float time)> pendingDestroy = new List<(Object, float)>();
+		internal static readonly List<Object> pendingDestroy = new List<Object>();
 		internal static List<Component> deferredAwake;
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
@@ -156,7 +148,7 @@ namespace UnityEngine
 			c.destroyed = true;
 		}
 
-		internal static Object Clone(Object original, Transform parent)
+		internal static Object Clone(Object original)
 		{
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null) return CloneAsset(original);
@@ -166,7 +158,6 @@ namespace UnityEngine
 			GameObject copy = CloneHierarchy(source, map);
 			foreach (Component c in copy.GetComponentsInChildren<Component>(true)) Remap(c, map);
 			copy.name = source.name + "(Clone)";
-			copy.transform.SetParent(parent, false);
 			var awaken = deferredAwake;
 			deferredAwake = previous;
 			foreach (Component c in awaken) Activate(c);
@@ -242,8 +233,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!c.done && c.endOfFrame) { c.endOfFrame = false; c.Step(); }
 			coroutines.RemoveAll(c => c.done);
-			foreach (var d in pendingDestroy.ToArray())
-				if (d.time <= Time.time) { pendingDestroy.Remove(d); DestroyNow(d.obj); }
+			for (; pendingDestroy.Count > 0; pendingDestroy.RemoveAt(0)) DestroyNow(pendingDestroy[0]);
 			Input.EndFrame();
 		}
 

@@ -21,7 +21,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<int, object> properties = new Dictionary<int, object>();
 		public Shader shader;
-		public int renderQueue;
 
 		public Material(Shader shader)
 		{
@@ -33,14 +32,11 @@ namespace UnityEngine
 		{
 			shader = source.shader;
 			name = source.name;
-			renderQueue = source.renderQueue;
 			properties = new Dictionary<int, object>(source.properties);
 		}
 
 		T Get<T>(int id) => properties.TryGetValue(id, out object v) ? (T)v : default;
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public bool HasProperty(string name) => properties.ContainsKey(Shader.PropertyToID(name));
 		public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
 		public void SetFloat(int id, float value) => properties[id] = value;
 		public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
@@ -49,8 +45,6 @@ namespace UnityEngine
 		public void SetColor(int id, Color value) => properties[id] = value;
 		public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
 		public Color GetColor(int id) => Get<Color>(id);
-		public void SetTexture(string name, Texture value) => properties[Shader.PropertyToID(name)] = value;
-		public Texture GetTexture(string name) => Get<Texture>(Shader.PropertyToID(name));
 	}
 
 	public class MaterialPropertyBlock { }
@@ -91,10 +85,6 @@ namespace UnityEngine
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 	}
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
 	public class RenderTexture : Texture
 	{
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
@@ -105,7 +95,6 @@ namespace UnityEngine
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public Vector3[] normals { get; set; } = new Vector3[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
-		public Color[] colors { get; set; } = new Color[0];
 		public int[] triangles { get; set; } = new int[0];
 		public int vertexCount => vertices.Length;
 
@@ -135,7 +124,7 @@ namespace UnityEngine
 			get
 			{
 				if (!instanced && shared != null)
-					shared = new Mesh { name = shared.name, vertices = shared.vertices, normals = shared.normals, uv = shared.uv, colors = shared.colors, triangles = shared.triangles };
+					shared = new Mesh { name = shared.name, vertices = shared.vertices, normals = shared.normals, uv = shared.uv, triangles = shared.triangles };
 				instanced = true;
 				return shared ??= new Mesh();
 			}

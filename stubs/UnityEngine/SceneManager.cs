@@ -33,7 +33,6 @@ namespace UnityEngine.SceneManagement
 		internal Scene(SceneData data) { this.data = data; }
 		public string name => data?.name;
 		public bool isLoaded => data != null && data.loaded;
-		public bool IsValid() => data != null;
 		public GameObject[] GetRootGameObjects()
 		{
 			SceneData d = data;
@@ -52,7 +51,6 @@ namespace UnityEngine.SceneManagement
 
 		public static int sceneCount => loaded.Count;
 		public static Scene GetActiveScene() => new Scene(active);
-		public static Scene GetSceneAt(int index) => new Scene(loaded[index]);
 		public static Scene GetSceneByName(string name) => new Scene(loaded.FirstOrDefault(s => s.name == name));
 		public static bool SetActiveScene(Scene scene)
 		{

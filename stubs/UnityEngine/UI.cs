@@ -14,7 +14,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) => listeners.Add(call);
-		public void RemoveListener(UnityAction call) => listeners.Remove(call);
 		public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
 	}
 }
@@ -92,18 +91,13 @@ namespace UnityEngine.UI
 		public string text { get; set; } = "";
 	}
 
-	public class Selectable : UIBehaviour
-	{
-		public bool interactable { get; set; } = true;
-	}
-
-	public class Button : Selectable
+	public class Button : UIBehaviour
 	{
 		public class ButtonClickedEvent : Events.UnityEvent { }
 		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 	}
 
-	public class Slider : Selectable
+	public class Slider : UIBehaviour
 	{
 		public float value { get; set; }
 	}
