@@ -300,7 +300,7 @@ public class MotionTests : EngineTest
 		Near(V(1, 2, 3), snail.transform.position);
 		Assert.True(rend.enabled && anim.GetBool("Play") && toggle.enableObjs.All(m => m.isMoving));
 		toggle.gameObject.SetActive(false);
-		Assert.False(toggle.enableObjs.Any(m => m.isMoving));
+		Assert.DoesNotContain(toggle.enableObjs, m => m.isMoving);
 	}
 
 	[Fact]
