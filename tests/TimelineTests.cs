@@ -44,14 +44,12 @@ public class TimelineTests : EngineTest
 		return (e, e2);
 	}
 
-	[Fact]
-	public void TimelineDrivesTheActsAndEndBringsTheCredits()
+	// The main scene's timeline: its acts and their handlers, and what End's credits need.
+	static (TimelineEvents, GafManager, Image) NewTimeline(GameManager gm)
 	{
-		var gm = StartBehindExpiryCheck();
 		// Handlers these events do not reach are plain objects.
 		var te = New<TimelineEvents>();
-		var song = te.GetComponent<AudioSource>();
-		song.clip = AudioClip.Create("song", 357 * 100, 1, 100, false);
+		te.GetComponent<AudioSource>().clip = AudioClip.Create("song", 357 * 100, 1, 100, false);
 		te.windcock = new GameObject("windcock", typeof(Animator), typeof(SWS.splineMove));
 		te.heartHandler = te.pianoHandler = te.freddieAct1 = te.act2SkyBoxAnimators = te.act2DanceParticles = te.act2DanceController = te.act2BandController = te.act3Flashes = Go();
 		(te.act2JumbotronLights, te.act2BandLights, te.act2ParticleContainers) = (new GameObject[0], new GameObject[0], new[] { Go(false) });
@@ -67,16 +65,32 @@ public class TimelineTests : EngineTest
 		var credits = te.credits.AddComponent<CreditScreenController>();
 		te.credits.AddComponent<CreditPanelChooser>();
 		(credits.credits2D, credits.blackImage2d, credits.creditsPanels) = (New<Canvas>(), New<Image>(), Gos(4));
+		return (te, gafs, screen);
+	}
+
+	[Fact]
+	public void DescriptorsSendTheShippedTimelineWhileTheSongPlays()
+	{
+		var (te, _, _) = NewTimeline(StartBehindExpiryCheck());
+		var song = te.GetComponent<AudioSource>();
 		var descriptors = te.gameObject.AddComponent<TimelineDescriptors>();
 		song.Play();
-		Host.Frame();
-		Assert.DoesNotContain(te.acts.Append(te.credits), go => go.activeSelf);
 		// NextSection at 0.5 s and 12 s opens Act 1 (section 2); the file's next event comes at 12.25 s.
 		Host.Run(20f, () => song.time >= 12.2f);
 		song.Pause();
 		Assert.True(te.sections == 2 && te.acts[1].activeSelf && !te.acts[2].activeSelf);
 		Assert.Equal((int)(song.time * 60) / 21600.0, descriptors.Guitar, 6);
+	}
 
+	[Fact]
+	public void TimelineEventsReachEachActAndEndBringsTheCredits()
+	{
+		var gm = StartBehindExpiryCheck();
+		var (te, gafs, screen) = NewTimeline(gm);
+		Host.Frame();
+		Assert.DoesNotContain(te.acts.Append(te.credits), go => go.activeSelf);
+		te.incrementSection();
+		te.incrementSection();
 		// Each emergence has one step: a StageLoading sent to another act's would throw.
 		foreach (var cue in new[] { _01b_Windcock, PARTICLES_ON, _06_Opera })
 		{
