@@ -55,8 +55,6 @@ public class CameraAngleTests : EngineTest
 		return clip.isPlaying();
 	}
 
-	static GameObject[] Objects(int n) => Enumerable.Range(0, n).Select(_ => new GameObject()).ToArray();
-
 	static string Active(IEnumerable<GameObject> objects) => string.Concat(objects.Select(o => o.activeSelf ? "x" : "-"));
 
 	static CreditPanelChooser NewChooser(GameObject go)

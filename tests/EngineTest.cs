@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -17,6 +18,16 @@ public abstract class EngineTest
 	}
 
 	protected static T New<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+	protected static GameObject[] Objects(int n) => Enumerable.Range(0, n).Select(_ => new GameObject()).ToArray();
+
+	// Components added to an inactive object wake once it is activated, after the test has set their
+	// fields, as a scene loads them.
+	protected static GameObject Inactive()
+	{
+		var go = new GameObject();
+		go.SetActive(false);
+		return go;
+	}
 
 	// The player's head as the main scene has it: a main camera that the Director takes on Awake.
 	protected static Director NewDirector()

@@ -19,13 +19,6 @@ public class FlashesTests : EngineTest
 		return c;
 	}
 
-	static GameObject Inactive()
-	{
-		var go = new GameObject();
-		go.SetActive(false);
-		return go;
-	}
-
 	static LightPatternsFlashes Lights(int count)
 	{
 		var go = new GameObject();

@@ -17,7 +17,7 @@ public class MotionTests : EngineTest
 	static Transform At(float x, float y, float z) { var t = new GameObject().transform; t.position = V(x, y, z); return t; }
 
 	// Built inactive, so that its fields are set before OnEnable, as a scene has them.
-	static T Off<T>() where T : Component { var go = new GameObject(); go.SetActive(false); return go.AddComponent<T>(); }
+	static T Off<T>() where T : Component => Inactive().AddComponent<T>();
 	static void On(params Component[] cs) { foreach (var c in cs) c.gameObject.SetActive(true); }
 
 	[Theory]

@@ -11,16 +11,15 @@ using static EventTriggers;
 public class TimelineTests : EngineTest
 {
 	// Fields are set before Awake and OnEnable, as a scene loads them.
-	static T Make<T>(Action<T> set) where T : Component { var go = Go(false); var c = go.AddComponent<T>(); set(c); go.SetActive(true); return c; }
-	static GameObject Go(bool active = true) { var go = new GameObject("go"); go.SetActive(active); return go; }
-	static GameObject[] Gos(int n) => Enumerable.Range(0, n).Select(_ => Go()).ToArray();
+	static T Make<T>(Action<T> set) where T : Component { var go = Inactive(); var c = go.AddComponent<T>(); set(c); go.SetActive(true); return c; }
+	static GameObject Go() => new GameObject("go");
 	static GameObject[] Gafs(int n) => Enumerable.Range(0, n).Select(_ => New<GAFBakedMovieClip>().gameObject).ToArray();
 	static bool Shown(GameObject go) => go.GetComponent<Renderer>().enabled;
 	static bool Playing(GameObject gaf) => gaf.GetComponent<GAFBakedMovieClip>().isPlaying();
 	static float Alpha(Component c) => c.GetComponent<Renderer>().material.color.a;
 	static T Lit<T>() where T : Renderer { var r = New<T>(); r.sharedMaterial = new Material(Shader.Find("Standard")); return r; }
 	// A prefab lies under an inactive holder, so that only its clones run.
-	static GameObject Prefab(params Type[] types) { var p = new GameObject("prefab", types); p.transform.parent = Go(false).transform; return p; }
+	static GameObject Prefab(params Type[] types) { var p = new GameObject("prefab", types); p.transform.parent = Inactive().transform; return p; }
 
 	static GafManager NewGafManager(Action<GafManager> set) => Make<GafManager>(g =>
 	{
@@ -40,7 +39,7 @@ public class TimelineTests : EngineTest
 		var (e, e2) = (New<NewStageEmergence>(), New<NewStageEmergenceAct2>());
 		e.turnOnOrOff = true;
 		e.emergeSteps = Enumerable.Range(0, steps).Select(_ => new EmergeObjects { objects = new Renderer[] { New<MeshRenderer>() } }).ToArray();
-		e2.emergeSteps = Gos(steps).Select(go => new EmergeObjectsAct2 { objects = new[] { go } }).ToArray();
+		e2.emergeSteps = Objects(steps).Select(go => new EmergeObjectsAct2 { objects = new[] { go } }).ToArray();
 		return (e, e2);
 	}
 
@@ -52,9 +51,9 @@ public class TimelineTests : EngineTest
 		te.GetComponent<AudioSource>().clip = AudioClip.Create("song", 357 * 100, 1, 100, false);
 		te.windcock = new GameObject("windcock", typeof(Animator), typeof(SWS.splineMove));
 		te.heartHandler = te.pianoHandler = te.freddieAct1 = te.act2SkyBoxAnimators = te.act2DanceParticles = te.act2DanceController = te.act2BandController = te.act3Flashes = Go();
-		(te.act2JumbotronLights, te.act2BandLights, te.act2ParticleContainers) = (new GameObject[0], new GameObject[0], new[] { Go(false) });
+		(te.act2JumbotronLights, te.act2BandLights, te.act2ParticleContainers) = (new GameObject[0], new GameObject[0], new[] { Inactive() });
 		((te.act1Emergence, te.act2Emergence), te.act3Emergence) = (Emergences(1), Emergences(1).Item1);
-		(te.acts, te.credits, te.reverseSphere) = (Gos(6), Go(), Go());
+		(te.acts, te.credits, te.reverseSphere) = (Objects(6), Go(), Go());
 		te.actHandlers = te.acts.Select(act => Handler(act, new GameObject[0], new Animator[0], new GameObject[0])).ToArray();
 		var gafs = NewGafManager(g => g.act3 = Gafs(1));
 		var screen = New<CameraUIController>().screen = New<Image>();
@@ -64,7 +63,7 @@ public class TimelineTests : EngineTest
 		gm.SetViewMode(ViewMode.Handheld);
 		var credits = te.credits.AddComponent<CreditScreenController>();
 		te.credits.AddComponent<CreditPanelChooser>();
-		(credits.credits2D, credits.blackImage2d, credits.creditsPanels) = (New<Canvas>(), New<Image>(), Gos(4));
+		(credits.credits2D, credits.blackImage2d, credits.creditsPanels) = (New<Canvas>(), New<Image>(), Objects(4));
 		return (te, gafs, screen);
 	}
 
@@ -119,7 +118,7 @@ public class TimelineTests : EngineTest
 		var (eye, head, sphere) = (New<Camera>(), New<Camera>(), New<MeshRenderer>());
 		head.tag = "MainCamera";
 		Make<SkyboxManager>(s => (s.MainCamera, s.leftEye, s.rightEye, s.skyboxSphere, s.skyboxes) = (head, eye, eye, sphere, new[] { new Material(Shader.Find("Sky 1")), new Material(Shader.Find("Sky 5")) }));
-		var acts = Enumerable.Range(0, 6).Select(_ => Go(false).AddComponent<ActManager>().gameObject).ToArray();
+		var acts = Enumerable.Range(0, 6).Select(_ => Inactive().AddComponent<ActManager>().gameObject).ToArray();
 		var (animator, prop) = (New<Animator>(), New<MeshRenderer>());
 		var skies = acts.Select((act, i) =>
 		{
@@ -168,7 +167,7 @@ public class TimelineTests : EngineTest
 		var gafs = NewGafManager(g => { g.startingGAF = g.jumboGAF = Gafs(1); g.SoloGAF = Gafs(2); g.confettiGAF = Gafs(4); });
 		var dimmer = New<StageDimmerAllMoodyForTheLadies>();
 		(dimmer.spotLight, dimmer.spotlight2, dimmer.anythingWithStageMaterial) = (Lit<SpriteRenderer>().gameObject, Lit<SpriteRenderer>().gameObject, Lit<MeshRenderer>().gameObject);
-		var (gaf, tron) = (Gafs(4), Gos(3));
+		var (gaf, tron) = (Gafs(4), Objects(3));
 		ITimelineTriggerHandler band = Make<BandController>(b =>
 		{
 			(b.danceMountains, b.stageParts, b.particles, b.act2StageDimmer) = (Go(), new[] { tron[0] }, Go(), dimmer);
@@ -210,7 +209,7 @@ public class TimelineTests : EngineTest
 		Host.Run(0.6f);
 		Assert.False(trio.activeSelf || reflection.activeSelf);
 
-		var (stage, opera, act1Gaf, controller) = (Go(false), Gafs(1)[0], Gafs(1)[0], Go());
+		var (stage, opera, act1Gaf, controller) = (Inactive(), Gafs(1)[0], Gafs(1)[0], Go());
 		controller.transform.parent = stage.transform;
 		controller.AddComponent<OperaController>().operaGameObject = opera;
 		controller.GetComponent<ITimelineEventHandler>().HandleEvent(_06_Opera, Animations);
@@ -252,7 +251,7 @@ public class TimelineTests : EngineTest
 		var mesh = new GameObject("Mesh", typeof(MeshRenderer), typeof(MeshRendererActivator));
 		var stage = New<StageEmergence>();
 		stage.emergeSteps = new[] { new EmergeData { objects = new[] { floor.gameObject, mesh } }, new EmergeData { objects = new[] { floor.gameObject }, accent = true } };
-		var ((emergence, act2), gone) = (Emergences(2), Gos(2));
+		var ((emergence, act2), gone) = (Emergences(2), Objects(2));
 		foreach (var go in gone) go.AddComponent<MeshRenderer>().gameObject.AddComponent<RendererDeactivator>();
 		var vanish = New<TimelineDisappearance>();
 		vanish.disappearSteps = gone.Select(go => new DisappearanceData { objects = new[] { go } }).ToArray();
