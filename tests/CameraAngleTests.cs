@@ -127,12 +127,13 @@ public class CameraAngleTests : EngineTest
 	public void SuperGroupPlaysGroupsReleasesHorseAndShot()
 	{
 		StartBehindExpiryCheck();
-		GAFBakedMovieClip a1 = NewClip(), a2 = NewClip(), b = NewClip(), shot = NewClip(), horseClip = NewClip();
+		GAFBakedMovieClip a1 = NewClip(), a2 = NewClip(), b = NewClip(), c = NewClip(), shot = NewClip(), horseClip = NewClip();
 		var trigger = Trigger<AnimationSuperGroupCameraTrigger>();
 		trigger.objects = new[]
 		{
 			new AnimGroupObjectsHelper { groupObjects = new[] { a1.gameObject, a2.gameObject } },
 			new AnimGroupObjectsHelper { groupObjects = new[] { b.gameObject }, okayForShot = true },
+			new AnimGroupObjectsHelper { groupObjects = new[] { c.gameObject } },
 		};
 		var permission = Trigger<GAFSingleShotPermissionCameraTrigger>(trigger.gameObject);
 		permission.objectShot = shot.gameObject;
@@ -143,6 +144,7 @@ public class CameraAngleTests : EngineTest
 		horse.tEvents = New<TimelineEvents>();
 		horse.tEvents.enabled = false;
 		(horse.superGroup, horse.groupIndexToPlayWith) = (trigger, 1);
+		UnityEngine.Random.InitState(0); // the groups shuffle to 0, 2, 1
 
 		Turn(0, 50);
 		Assert.True(On(a1) && On(a2));
@@ -157,6 +159,9 @@ public class CameraAngleTests : EngineTest
 		Assert.True(On(horseClip));
 
 		Turn(50);
+		Assert.True(On(c));
+		Assert.False(On(b) || On(shot)); // seen often enough, but the guardian refuses c's group
+		Turn(0, 50);
 		Assert.True(On(b) && On(shot));
 		Turn(0);
 		Assert.False(On(b) || On(shot));
@@ -322,6 +327,7 @@ public class CameraAngleTests : EngineTest
 		StartBehindExpiryCheck();
 		var position = New<CreditsPanelPosition>();
 		position.transform.position = new Vector3(1f, 2f, 3f);
+		position.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 		GameObject[] panels = Objects(2);
 		foreach (GameObject panel in panels) new GameObject().transform.parent = panel.transform;
 		panels[1].SetActive(false);
@@ -330,5 +336,6 @@ public class CameraAngleTests : EngineTest
 		position.SetNewPanel(panels[1]);
 		Assert.Equal("-x", Active(panels));
 		Assert.Equal(new Vector3(1f, 2f, 3f), panels[1].transform.GetChild(0).position);
+		Assert.Equal(90f, panels[1].transform.GetChild(0).eulerAngles.y, 3);
 	}
 }

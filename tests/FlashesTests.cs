@@ -96,13 +96,13 @@ public class FlashesTests : EngineTest
 		(mesh.renderers, mesh.TrackEvents) = (new[] { Make<MeshRenderer>() }, EventTracks.Accents);
 		mesh.flashChoreography = new StaticMeshFlashScript { choreography = Script().Select(c => new MeshFlashes { duration = 1f, flashes = c.flashes }).ToArray() };
 		var j = New<JumbotronFlashes>();
-		(j.patterns, j.useGuitar) = (Lights(3), true);
+		(j.patterns, j.useGuitar, j.TrackEvents) = (Lights(20), true, EventTracks.Accents);
 		j.flashChoreography = new StaticFlashScript { choreography = Script() };
 		(j.tml = Inactive().AddComponent<TimelineDescriptors>()).Guitar = 0.25f;
 		Host.Run(2f);
 		((ITimelineTrackHandler)fl).HandleEvent(EventTracks.Accents);
 		foreach (var track in new[] { EventTracks.horizon_top, EventTracks.Accents })
-			foreach (var handler in new ITimelineTrackHandler[] { fl, lights, mesh }) handler.HandleEvent(track);
+			foreach (var handler in new ITimelineTrackHandler[] { fl, lights, mesh, j }) handler.HandleEvent(track);
 		Host.Run(0.5f);
 		Color mid = new Color(0.5f, 0f, 0.5f);
 		var lit = lights.patterns.getActiveLights().TakeWhile(s => s != null).ToArray();
@@ -111,7 +111,12 @@ public class FlashesTests : EngineTest
 		Assert.All(lights.patterns.GetComponentsInChildren<SpriteRenderer>().Except(lit), s => Same(Color.gray, s.color));
 		Same(Color.blue, b.color);
 		Same(mid, mesh.renderers[0].sharedMaterial.color, 0.03f);
-		Assert.All(j.patterns.getActiveLights(), s => Same(new Color(0.75f, 0f, 0f), s.color));
+		// The jumbotron's lights follow its pattern; switched off, the stage lights flash no more.
+		Assert.Contains(null, j.patterns.getActiveLights());
+		Assert.All(j.patterns.getActiveLights().TakeWhile(s => s != null), s => Same(new Color(0.75f, 0f, 0f), s.color));
+		foreach (var track in new[] { EventTracks.horizon_top, EventTracks.Accents }) ((ITimelineTrackHandler)fl).HandleEvent(track);
+		Host.Frame();
+		Same(Color.blue, b.color);
 	}
 
 	[Fact]

@@ -16,6 +16,7 @@ public class IntroTests : EngineTest
 		IntroSequenceHandler intro = null;
 		Host.RegisterScene("IntroSequence", () =>
 		{
+			UnityEngine.Random.InitState(0); // the warm welcome shuffles its images to 2, 3, 1, 0
 			intro = New<IntroSequenceHandler>();
 			CanvasGroup Panel() { var p = Child<CanvasGroup>(intro); p.alpha = 0f; return p; }
 			(intro.zalreTecLogoPanel, intro.ixbebexLogoPanel, intro.splashPanel, intro.headphonesPanel) = (Panel(), Panel(), Panel(), Panel());
@@ -31,8 +32,10 @@ public class IntroTests : EngineTest
 		return intro;
 	}
 
-	[Fact]
-	public void IntroRunsLogosSplashWarmWelcomeAndTheNonCardboardChoiceIntoHandheldMain()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void IntroRunsLogosSplashWarmWelcomeAndTheViewModeChoiceIntoMain(bool cardboard)
 	{
 		var intro = StartIntro(out var gm);
 		Host.Run(8f);
@@ -43,23 +46,28 @@ public class IntroTests : EngineTest
 		intro.TappedContinueButton();
 		Host.Run(4f);
 		Assert.False(intro.splashPanel || intro.warmWelcomeController);
-		Assert.Single(images, i => i.enabled);
+		Assert.Same(images[1], images.Single(i => i.enabled));
 		Assert.Equal(2, images.Count(i => i.color == Color.clear));
 		Assert.Equal(1f, intro.headphonesPanel.alpha);
 
 		intro.TappedContinueButton();
 		Host.Run(1f);
 		Assert.Equal(1f, intro.chooseViewModePanel.alpha);
-		intro.SelectViewMode(false);
-		Assert.Equal(ViewMode.Handheld, gm.viewMode);
+		intro.SelectViewMode(cardboard);
+		Assert.Equal(cardboard ? ViewMode.Cardboard : ViewMode.Handheld, gm.viewMode);
 		Host.Run(2f);
+		if (cardboard) // the motion instructions stay until Continue
+		{
+			Assert.True(intro.cardboardInstructionsPanel.gameObject.activeSelf);
+			intro.TappedContinueButton();
+			Host.Frame();
+		}
 		Assert.Equal("main", SceneManager.GetActiveScene().name);
 		Assert.Equal(1, SceneManager.sceneCount);
 		gm.StartGame();
-		Assert.True(gm.canTapToPause);
 		Tap(0.5f, 0.5f);
 		Host.Frame();
-		Assert.True(GameManager.isPaused);
+		Assert.Equal(!cardboard, GameManager.isPaused);
 	}
 
 	[Fact]

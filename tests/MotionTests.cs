@@ -64,6 +64,10 @@ public class MotionTests : EngineTest
 			else if (n.StartsWith("easeIn")) // mirrors its Out curve
 				Assert.Equal(1f, f(0.7f, 2f) + byName(n.Replace("In", "Out"))(1.3f, 2f), 4);
 		}
+		// Worked out by hand from the formulas.
+		Assert.Equal(0.1225f, Easing.easeInQuad(0.7f, 2f), 4);
+		Assert.Equal(0.765625f, Easing.easeOutBounce(1f, 2f), 4);
+		Assert.Equal(-0.097125f, Easing.easeInBack(1f, 2f), 4);
 	}
 
 	[Fact]

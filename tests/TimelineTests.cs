@@ -46,12 +46,37 @@ public class TimelineTests : EngineTest
 	// The main scene's timeline: its acts and their handlers, and what End's credits need.
 	static (TimelineEvents, GafManager, Image) NewTimeline(GameManager gm)
 	{
-		// Handlers these events do not reach are plain objects.
+		New<Camera>().tag = "MainCamera";
 		var te = New<TimelineEvents>();
-		te.GetComponent<AudioSource>().clip = AudioClip.Create("song", 357 * 100, 1, 100, false);
+		var song = te.GetComponent<AudioSource>();
+		te.gameObject.AddComponent<AudioController>().timingAudioSource = song;
+		song.clip = AudioClip.Create("song", 357 * 100, 1, 100, false);
 		te.windcock = new GameObject("windcock", typeof(Animator), typeof(SWS.splineMove));
-		te.heartHandler = te.pianoHandler = te.freddieAct1 = te.act2SkyBoxAnimators = te.act2DanceParticles = te.act2DanceController = te.act2BandController = te.act3Flashes = Go();
-		(te.act2JumbotronLights, te.act2BandLights, te.act2ParticleContainers) = (new GameObject[0], new GameObject[0], new[] { Inactive() });
+		// Each slot holds the project's handler class.
+		var notes = New<MusicalNoteSpawner>();
+		(notes.musicalNotePrefabs, notes.oneEveryXEvents, notes.parent) = (new[] { Prefab() }, 1, notes.transform);
+		var hearts = New<HeartSpawner>();
+		(hearts.heartPrefab, hearts.parent) = (Prefab(), hearts.transform);
+		var particles = New<AllParticleFlash>();
+		particles.particleGroups = new[] { particles.gameObject };
+		New<ParticleLifetimeAct2>().gameObject.AddComponent<ParticleSystem>().transform.parent = particles.transform;
+		RenderSettings.skybox = new Material(Shader.Find("Sky"));
+		var sky = New<SkyFlashes>();
+		(sky.topValues, sky.topColors) = (new[] { new horizonAnim(), new horizonAnim { start = 5f, end = 5f } }, new[] { new colorAnim() });
+		var lights = New<StageMeshFlashes>();
+		(lights.renderers, lights.TrackEvents) = (new[] { Lit<MeshRenderer>() }, EventTracks.horizon_top);
+		lights.flashChoreography = new StaticMeshFlashScript { choreography = new[] { new MeshFlashes(), new MeshFlashes { flashes = new StaticFlashData { colorStart = Color.red, colorEnd = Color.red } } } };
+		var dancers = Make<DancerController>(d => (d.dancerTrio, d.dancerTrio_reflection, d.dancer1Particles, d.dancer2Particles, d.dancer3Particles) = (Go(), Go(), Go(), Go(), Go()));
+		var band = Make<BandController>(b => (b.stageParts, b.leftTronBackground2, b.rightTronBackground2, b.particles, b.leftTronCharacter1) = (new GameObject[0], Go(), Go(), Go(), Gafs(1)[0]));
+		var tron = New<JumbotronFlashes>();
+		tron.enabled = false;
+		var flashes = New<Act3Flashes>();
+		(flashes.duration, flashes.redColor, flashes.floorFogSpriteRed) = (0.01f, Color.red, Lit<SpriteRenderer>());
+		(flashes.heroMaterialRenderer, flashes.accntMaterialRenderer, flashes.robotRoofMaterialRenderer) = (Lit<MeshRenderer>(), Lit<MeshRenderer>(), Lit<MeshRenderer>());
+		(te.pianoHandler, te.heartHandler, te.act2DanceParticles, te.act2SkyBoxAnimators) = (notes.gameObject, hearts.gameObject, particles.gameObject, sky.gameObject);
+		(te.act2DanceController, te.act2BandController, te.act3Flashes) = (dancers.gameObject, band.gameObject, flashes.gameObject);
+		te.freddieAct1 = Make<FreddieController>(f => f.act1Gaf = Go()).gameObject;
+		(te.act2JumbotronLights, te.act2BandLights, te.act2ParticleContainers) = (new[] { tron.gameObject }, new[] { lights.gameObject }, new[] { Inactive() });
 		((te.act1Emergence, te.act2Emergence), te.act3Emergence) = (Emergences(1), Emergences(1).Item1);
 		(te.acts, te.credits, te.reverseSphere) = (Objects(6), Go(), Go());
 		te.actHandlers = te.acts.Select(act => Handler(act, new GameObject[0], new Animator[0], new GameObject[0])).ToArray();
@@ -71,13 +96,15 @@ public class TimelineTests : EngineTest
 	public void DescriptorsSendTheShippedTimelineWhileTheSongPlays()
 	{
 		var (te, _, _) = NewTimeline(StartBehindExpiryCheck());
+		te.act1Emergence = Emergences(4).Item1; // StageLoading at 13, 15, 17 and 19 s
 		var song = te.GetComponent<AudioSource>();
 		var descriptors = te.gameObject.AddComponent<TimelineDescriptors>();
 		song.Play();
-		// NextSection at 0.5 s and 12 s opens Act 1 (section 2); the file's next event comes at 12.25 s.
-		Host.Run(20f, () => song.time >= 12.2f);
+		// NextSection at 0.5 s and 12 s opens Act 1 (section 2); piano notes from 12.25 s, the windcock at 20 s.
+		Host.Run(25f, () => song.time >= 20.1f);
 		song.Pause();
 		Assert.True(te.sections == 2 && te.acts[1].activeSelf && !te.acts[2].activeSelf);
+		Assert.True(te.pianoHandler.transform.childCount > 0 && te.heartHandler.transform.childCount > 0 && te.windcock.GetComponent<Animator>().GetBool("Play"));
 		Assert.Equal((int)(song.time * 60) / 21600.0, descriptors.Guitar, 6);
 	}
 
@@ -91,12 +118,21 @@ public class TimelineTests : EngineTest
 		te.incrementSection();
 		te.incrementSection();
 		// Each emergence has one step: a StageLoading sent to another act's would throw.
-		foreach (var cue in new[] { _01b_Windcock, PARTICLES_ON, _06_Opera })
+		foreach (var (tracks, cues) in new[] { (new[] { StageLoading, piano_scene1 }, new[] { _01b_Windcock }),
+			(new[] { StageLoading, particle_pulse, horizon_top }, new[] { PARTICLES_ON, LED_GUITAR_ON, _02_Ballet_Solo, ACT2_BLUE_FREDDIE }),
+			(new[] { StageLoading, Opera_Hero }, new[] { _06_Opera, RED }) })
 		{
-			te.triggerBasicEvent(StageLoading);
-			te.triggerTriggerEvent(cue, Animations);
+			foreach (var track in tracks) te.triggerBasicEvent(track);
+			foreach (var cue in cues) te.triggerTriggerEvent(cue, cue == RED ? Colors : Animations);
 			te.incrementSection();
 		}
+		Host.Frame();
+		Assert.True(te.pianoHandler.transform.childCount == 1 && te.heartHandler.transform.childCount == 1);
+		Assert.True(te.act2DanceParticles.GetComponentInChildren<ParticleSystem>().startLifetime > 5f && RenderSettings.skybox.GetFloat("_ExponentTop") == 5f);
+		Assert.Equal(Color.red, te.act2BandLights[0].GetComponent<StageMeshFlashes>().renderers[0].sharedMaterial.color);
+		Assert.True(te.act2DanceController.GetComponent<DancerController>().dancerTrio.activeSelf && Playing(te.act2BandController.GetComponent<BandController>().leftTronCharacter1));
+		Assert.True(te.act2JumbotronLights[0].GetComponent<JumbotronFlashes>().useGuitar);
+		Assert.Equal(Color.red, te.act3Flashes.GetComponent<Act3Flashes>().heroMaterialRenderer.sharedMaterial.color); // RED's hero ramp restarts
 		Assert.True(te.act1Emergence.emergeSteps[0].objects[0].enabled && te.act2Emergence.emergeSteps[0].objects[0].activeSelf && te.act3Emergence.emergeSteps[0].objects[0].enabled);
 		Assert.True(te.windcock.GetComponent<Animator>().GetBool("Play") && te.windcock.GetComponent<SWS.splineMove>().isMoving);
 		Assert.True(te.act2ParticleContainers[0].activeSelf && Shown(gafs.act3[0]) && Playing(gafs.act3[0]) && te.acts[4].activeSelf);
