@@ -66,7 +66,8 @@ public class TimelineTests : EngineTest
 		var lights = New<StageMeshFlashes>();
 		(lights.renderers, lights.TrackEvents) = (new[] { Lit<MeshRenderer>() }, EventTracks.horizon_top);
 		lights.flashChoreography = new StaticMeshFlashScript { choreography = new[] { new MeshFlashes(), new MeshFlashes { flashes = new StaticFlashData { colorStart = Color.red, colorEnd = Color.red } } } };
-		var dancers = Make<DancerController>(d => (d.dancerTrio, d.dancerTrio_reflection, d.dancer1Particles, d.dancer2Particles, d.dancer3Particles) = (Go(), Go(), Go(), Go(), Go()));
+		var trio = Objects(2).Select(go => { go.AddComponent<DancerFade>().renderers = new GameObject[0]; return go; }).ToArray();
+		var dancers = Make<DancerController>(d => (d.dancerTrio, d.dancerTrio_reflection, d.dancer1Particles, d.dancer2Particles, d.dancer3Particles, d.correction) = (trio[0], trio[1], Go(), Go(), Go(), Inactive().AddComponent<FirstDancerReflectionCorrection>()));
 		var band = Make<BandController>(b => (b.stageParts, b.leftTronBackground2, b.rightTronBackground2, b.particles, b.leftTronCharacter1) = (new GameObject[0], Go(), Go(), Go(), Gafs(1)[0]));
 		var tron = New<JumbotronFlashes>();
 		tron.enabled = false;
@@ -124,6 +125,11 @@ public class TimelineTests : EngineTest
 		{
 			foreach (var track in tracks) te.triggerBasicEvent(track);
 			foreach (var cue in cues) te.triggerTriggerEvent(cue, cue == RED ? Colors : Animations);
+			if (te.sections == 3) // Act 2 turns its particles and LED guitar on, then off with the duet
+			{
+				Assert.True(te.act2ParticleContainers[0].activeSelf && te.act2JumbotronLights[0].GetComponent<JumbotronFlashes>().useGuitar);
+				foreach (var cue in new[] { _03_Ballet_Duette, PARTICLES_OFF, LED_GUITAR_OFF }) te.triggerTriggerEvent(cue, Animations);
+			}
 			te.incrementSection();
 		}
 		Host.Frame();
@@ -131,11 +137,12 @@ public class TimelineTests : EngineTest
 		Assert.True(te.act2DanceParticles.GetComponentInChildren<ParticleSystem>().startLifetime > 5f && RenderSettings.skybox.GetFloat("_ExponentTop") == 5f);
 		Assert.Equal(Color.red, te.act2BandLights[0].GetComponent<StageMeshFlashes>().renderers[0].sharedMaterial.color);
 		Assert.True(te.act2DanceController.GetComponent<DancerController>().dancerTrio.activeSelf && Playing(te.act2BandController.GetComponent<BandController>().leftTronCharacter1));
-		Assert.True(te.act2JumbotronLights[0].GetComponent<JumbotronFlashes>().useGuitar);
+		Assert.False(te.act2JumbotronLights[0].GetComponent<JumbotronFlashes>().useGuitar || te.act2ParticleContainers[0].activeSelf);
+		Assert.Equal(0.32f, te.act2DanceController.GetComponent<DancerController>().dancerTrio_reflection.transform.position.y); // the duet's trio
 		Assert.Equal(Color.red, te.act3Flashes.GetComponent<Act3Flashes>().heroMaterialRenderer.sharedMaterial.color); // RED's hero ramp restarts
 		Assert.True(te.act1Emergence.emergeSteps[0].objects[0].enabled && te.act2Emergence.emergeSteps[0].objects[0].activeSelf && te.act3Emergence.emergeSteps[0].objects[0].enabled);
 		Assert.True(te.windcock.GetComponent<Animator>().GetBool("Play") && te.windcock.GetComponent<SWS.splineMove>().isMoving);
-		Assert.True(te.act2ParticleContainers[0].activeSelf && Shown(gafs.act3[0]) && Playing(gafs.act3[0]) && te.acts[4].activeSelf);
+		Assert.True(Shown(gafs.act3[0]) && Playing(gafs.act3[0]) && te.acts[4].activeSelf);
 
 		te.incrementSection();
 		float end = Time.time;
@@ -145,6 +152,8 @@ public class TimelineTests : EngineTest
 		Assert.True(!te.reverseSphere.activeSelf && !te.acts.Any(a => a.activeSelf) && GvrViewer.Instance.recenterCount == 1);
 		Host.Run(3f, () => gm.gameState == GameManager.GameState.Credits);
 		Assert.True(Time.time - end < 7.05f && !screen.gameObject.activeSelf && gm.gvrReticle.gameObject.activeSelf);
+		Host.Run(1.1f); // 8 s after the solo
+		Assert.False(te.freddieAct1.GetComponent<FreddieController>().act1Gaf.activeSelf);
 	}
 
 	[Fact]
