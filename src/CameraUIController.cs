@@ -15,6 +15,7 @@ public class CameraUIController : MonoBehaviour {
 				Debug.LogWarning("An instnace of CameraUIController already exists.\n" +
 				                 "Destroying " + value.gameObject.name + ".");
 				Destroy(value.gameObject);
+				return;
 			}
 			_instance = value;
 		}

@@ -22,7 +22,7 @@ public class DancerFade : MonoBehaviour {
 
         Color c = Color.white;
 
-        float step = 1 / duration;
+        float step = startAlpha / duration;
         float timer = 0f;
 
         while (timer < duration) {

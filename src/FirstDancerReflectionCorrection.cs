@@ -14,6 +14,7 @@ public class FirstDancerReflectionCorrection : MonoBehaviour
 		float reflectionOverlap = -overlap;
 		float reflectionDistance = overlap - distance - reflectionOverlap;
 		
+		positionCache = reflectionTransform.position;
 		positionCache.y = reflectionDistance;
 
 		reflectionTransform.position = positionCache;

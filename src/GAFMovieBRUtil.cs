@@ -8,12 +8,14 @@ public partial class GAFMovieBRUtil : MonoBehaviour {
 
 	public float delay;
     private GAFBakedMovieClip _movieClip;
+    private IEnumerator<float> playVid;
 
     void OnEnable() {
-        MovementEffects.Timing.RunCoroutine(PlayVid());
+        playVid = MovementEffects.Timing.RunCoroutine(PlayVid());
     }
 
     void OnDisable() {
+        MovementEffects.Timing.KillCoroutine(playVid);
         movieClip.gotoAndStop(1);
     }
 

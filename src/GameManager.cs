@@ -106,10 +106,8 @@ public class GameManager : MonoBehaviour {
     }
 
 	[SerializeField]
-	bool pauseGameOnUnfocus = false;
+	bool pauseGameOnUnfocus = true;
 	void OnApplicationFocus(bool focusStatus){
-		pauseGameOnUnfocus = true;
-
 		if (gameState == GameState.Content) {
 			if (pauseGameOnUnfocus && focusStatus == false)
 				PauseGame();

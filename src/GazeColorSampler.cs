@@ -19,8 +19,10 @@ public class GazeColorSampler : MonoBehaviour, IGazeEnterTriggerHandler, IGazeEx
 
 	void IGazeExitTriggerHandler.HandleTrigger ()
 	{
-		particleSource.particleColor = Color.white;
-		particleSource.spawnPoint = null;
+		if (particleSource.spawnPoint == gameObject) {
+			particleSource.particleColor = Color.white;
+			particleSource.spawnPoint = null;
+		}
 	}
 
 	#endregion

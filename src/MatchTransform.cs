@@ -27,6 +27,15 @@ public class MatchTransform : MonoBehaviour {
                 v.z = target.position.z;
             transform.position = v;
 
+            var r = transform.eulerAngles;
+            if (matchTargetRotationX)
+                r.x = target.eulerAngles.x;
+            if (matchTargetRotationY)
+                r.y = target.eulerAngles.y;
+            if (matchTargetRotationZ)
+                r.z = target.eulerAngles.z;
+            transform.eulerAngles = r;
+
             var s = transform.localScale;
             if (matchTargetScaleX)
                 s.x = target.localScale.x;

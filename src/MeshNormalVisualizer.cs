@@ -13,6 +13,6 @@ public class MeshNormalVisualizer : MonoBehaviour {
     void OnDrawGizmos()
     {
         for (int i = 0; i < mesh.vertexCount; i++)
-            Gizmos.DrawLine(mesh.vertices[i], mesh.vertices[i] + mesh.normals[i]);
+            Gizmos.DrawLine(transform.TransformPoint(mesh.vertices[i]), transform.TransformPoint(mesh.vertices[i]) + transform.TransformDirection(mesh.normals[i]));
     }
 }

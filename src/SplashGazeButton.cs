@@ -18,7 +18,7 @@ public class SplashGazeButton : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (isGazing) {
-			myRadialImage.fillAmount += gazeTriggerTime * Time.deltaTime;
+			myRadialImage.fillAmount += Time.deltaTime / gazeTriggerTime;
 			if (myRadialImage.fillAmount >= 1.0f) {
 				Activate ();
 			} 

@@ -38,6 +38,7 @@ public class StageDimmerAllMoodyForTheLadies : MonoBehaviour
 		spotLight.SetActive(true);
 		spotlight2.SetActive(true);
 		ramp.go();
+		this.enabled = true;
 	}
 
 	void Update ()

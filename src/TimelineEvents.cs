@@ -268,8 +268,8 @@ public class TimelineEvents : MonoBehaviour {
 
 		yield return new WaitForSeconds (2f);
 		CameraUIController.instance.DisableScreen ();
-		GameManager.instance.gvrReticle.gameObject.SetActive (true);
 		if (GameManager.instance != null) {
+			GameManager.instance.gvrReticle.gameObject.SetActive (true);
 			GameManager.instance.CompleteGame ();
 		}
     }

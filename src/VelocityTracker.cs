@@ -33,6 +33,7 @@ public class VelocityTracker : MonoBehaviour
 		void Start ()
 		{
 				lastPosition = transform.position;
+				lastRotation = transform.rotation;
 		
 				if (renderer != null) {
 						// Renderer.material gives this renderer its own material instance, so the

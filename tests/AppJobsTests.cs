@@ -294,6 +294,9 @@ public class AppJobsTests : EngineTest
 		var ui = New<CameraUIController>();
 		var screen = ui.screen = New<Image>();
 		Host.Frame();
+		var twin = New<CameraUIController>();
+		Host.Frame();
+		Assert.True(CameraUIController.instance == ui && !twin);
 		Time.timeScale = 0f;
 		ui.Fade(Color.red, Color.blue, 1f);
 		Host.Run(0.5f);

@@ -150,7 +150,6 @@ public class FlashesTests : EngineTest
 		(d.colorToDimTheStageTo, d.durationTime) = (Color.blue, 1f);
 		Host.Frame();
 		Assert.False(spot.gameObject.activeSelf || d.enabled);
-		d.enabled = true;
 		d.go();
 		Host.Run(1.5f);
 		Assert.Equal((true, false), (spot2.gameObject.activeSelf, d.enabled));

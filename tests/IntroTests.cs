@@ -121,10 +121,10 @@ public class IntroTests : EngineTest
 		button.triggerButton.onClick.AddListener(() => clicks++);
 		Host.Frame();
 		button.SetGazingBool(true);
-		Host.Run(1f);
+		Host.Run(0.25f);
 		Assert.InRange(button.myRadialImage.fillAmount, 0.45f, 0.55f);
 		Assert.Equal(0, clicks);
-		Host.Run(1.1f);
+		Host.Run(0.3f);
 		Assert.Equal(1, clicks);
 		Assert.Equal(0f, button.myRadialImage.fillAmount);
 	}

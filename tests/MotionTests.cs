@@ -123,21 +123,23 @@ public class MotionTests : EngineTest
 		StartBehindExpiryCheck();
 		var source = At(3, 6, 4);
 		source.localScale = V(2, 3, 4);
+		source.eulerAngles = V(0, 30, 0);
 		var mirror = New<Reflection>();
 		mirror.source = source.gameObject; mirror.positionOffset = V(0, 1, 0);
 		var match = New<MatchTransform>();
-		match.target = source; match.matchTargetPositionX = match.matchTargetScaleZ = true;
+		match.target = source; match.matchTargetPositionX = match.matchTargetRotationY = match.matchTargetScaleZ = true;
 		var near = New<DistanceBasedScale>();
 		near.referenceTransform = source; near.maxDistance = 9;
 		var dancer = New<FirstDancerReflectionCorrection>();
-		dancer.leftFoot = At(0, 0.3f, 0); dancer.rightFoot = At(1, 0.5f, 0); dancer.reflectionTransform = At(0, 0, 0);
+		dancer.leftFoot = At(0, 0.3f, 0); dancer.rightFoot = At(1, 0.5f, 0); dancer.reflectionTransform = At(2, 0, 5);
 		Host.Frame();
 		Near(V(3, -10, 4), mirror.transform.position);
 		Near(source.localScale, mirror.transform.localScale);
 		Near(V(3, 0, 0), match.transform.position);
 		Near(V(1, 1, 4), match.transform.localScale);
+		Near(V(0, 30, 0), match.transform.eulerAngles);
 		Near(1.25f * Vector3.one, near.transform.localScale);
-		Assert.Equal(0.58f, dancer.reflectionTransform.position.y, 4);
+		Near(V(2, 0.58f, 5), dancer.reflectionTransform.position);
 	}
 
 	[Fact]

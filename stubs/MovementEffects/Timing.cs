@@ -36,6 +36,8 @@ namespace MovementEffects
 			return coroutine;
 		}
 
+		public static void KillCoroutine(IEnumerator<float> coroutine) { if (instance) instance.routines.RemoveAll(r => r.body == coroutine); }
+
 		static bool Step(Routine r)
 		{
 			r.frame = Time.frameCount;
