@@ -1,6 +1,4 @@
 using UnityEngine;
-
-using UnityEngine;
 using UnityEngine.UI;
 
 public class CreditsPanelPosition : MonoBehaviour

@@ -13,7 +13,6 @@ public class DistanceBasedScale : MonoBehaviour {
 
     void Update() {
         if (referenceTransform == null) return;
-        var scale = transform.localScale.x;
         transform.localScale = Vector3.one;
 
         referencePosition = referenceTransform.position;

@@ -34,7 +34,7 @@ public class IXLookBasedCameraFade : MonoBehaviour
         targetToSelfDir.y = 0;
         targetToSelfDir = targetToSelfDir.normalized;
 
-        Vector3 selfFacingDir = transform.transform.TransformDirection(Vector3.forward);
+        Vector3 selfFacingDir = transform.TransformDirection(Vector3.forward);
         selfFacingDir.y = 0;
         selfFacingDir = selfFacingDir.normalized;
 

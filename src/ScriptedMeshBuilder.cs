@@ -44,7 +44,7 @@ public class ScriptedMeshBuilder : MonoBehaviour {
 		index = 0;
 		for (int i = 0; i < numberOfPoints; i++)
 		{
-			uvPoint.x = (float)i / (float)(numberOfPoints - 1);
+			uvPoint.x = (float)i / (numberOfPoints - 1);
 			uvPoint.y = 0;
 			uv[index++] = uvPoint;
 			Debug.Log(uvPoint);

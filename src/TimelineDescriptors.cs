@@ -88,7 +88,7 @@ public class TimelineDescriptors : MonoBehaviour {
 		if (!audioSource.isPlaying)
 			return;
 
-		double currentTime = (double)audioSource.time;
+		double currentTime = audioSource.time;
 		// A loop, not a single check, so every event due since the last frame fires; the file must
 		// list times in ascending order.
 		while (basicEvents [basicEventsPlayhead].time <= currentTime) {

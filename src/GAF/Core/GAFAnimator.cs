@@ -30,7 +30,6 @@ namespace GAF.Core
 			{
 				_State.vertices = new Vector3[4];
 
-				float pxValue = settings.pixelsPerUnit / settings.scale;
 				Matrix4x4 matrix = Matrix4x4.identity;
 				IGAFObjectImpl gO = _Objects[_State.id].impl; 
 				

@@ -62,11 +62,9 @@ namespace GAF.Core
 		
 		static Func<string, GAFTexturesResourceInternal> Creator(object _Target, string _Method)
 		{
-			Func<string, GAFInternal.Assets.GAFTexturesResourceInternal> fDelegate = null;
 			// The method is looked up by name on the target's runtime type. A missing name makes
 			// GetMethod return null, and CreateDelegate then throws.
-			fDelegate = Delegate.CreateDelegate(typeof(Func<string, GAFInternal.Assets.GAFTexturesResourceInternal>), _Target, _Target.GetType().GetMethod(_Method)) as Func<string, GAFInternal.Assets.GAFTexturesResourceInternal>;
-			return fDelegate;
+			return Delegate.CreateDelegate(typeof(Func<string, GAFInternal.Assets.GAFTexturesResourceInternal>), _Target, _Target.GetType().GetMethod(_Method)) as Func<string, GAFInternal.Assets.GAFTexturesResourceInternal>;
 		}
 
 		static Func<string, GAFTexturesResourceInternal> StaticCreator(string _TargetTypeString, string _Method)
