@@ -7,16 +7,14 @@ public class PortraitShaderMotion : MonoBehaviour
     private float ampTime = 0.0f, ampDuration, ampAmplitude;
     private bool ampDirection;
     private float hueWaitTime = 0.0f, hueTime = 0.0f, huePrev, hueNext;
-    private Material test;
+    private Material material;
 
     int sAmplitude, sSaturation, sHue;
     // Use this for initialization
     void Start()
     {
-        SpriteRenderer test1 = GetComponent<SpriteRenderer>();
-        test = test1.material;
+        material = GetComponent<SpriteRenderer>().material;
 
-        MaterialPropertyBlock prop = new MaterialPropertyBlock();
         sAmplitude = Shader.PropertyToID("_AmpMultiplier");
         sSaturation = Shader.PropertyToID("_Saturation");
         sHue = Shader.PropertyToID("_HueShift");
@@ -60,9 +58,9 @@ public class PortraitShaderMotion : MonoBehaviour
             huePrev = hueNext;
             hueNext = Random.Range(0.0f, 255.0f);
         }
-        test.SetFloat(sAmplitude, upDownRamp(ampTime, ampDuration));
-        test.SetFloat(sSaturation, Mathf.Lerp(saturPrev, saturNext, saturTime / saturWaitTime));
-        test.SetFloat(sHue, Mathf.Lerp(huePrev, hueNext, hueTime / hueWaitTime));
+        material.SetFloat(sAmplitude, upDownRamp(ampTime, ampDuration));
+        material.SetFloat(sSaturation, Mathf.Lerp(saturPrev, saturNext, saturTime / saturWaitTime));
+        material.SetFloat(sHue, Mathf.Lerp(huePrev, hueNext, hueTime / hueWaitTime));
 
         ampTime += Time.deltaTime;
         saturTime += Time.deltaTime;

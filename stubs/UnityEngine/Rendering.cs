@@ -47,8 +47,6 @@ namespace UnityEngine
 		public Color GetColor(int id) => Get<Color>(id);
 	}
 
-	public class MaterialPropertyBlock { }
-
 	public class Renderer : Component
 	{
 		Material shared;
